@@ -1,0 +1,11 @@
+using UnityEngine;
+using UnityEngine.SceneManagement;
+
+
+/// <summary>
+/// Has no members, so attaching it adds no behaviour.
+/// </summary>
+public class Crosshair : MonoBehaviour
+{
+
+}
