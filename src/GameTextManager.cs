@@ -20,7 +20,7 @@ public class GameTextManager : MonoBehaviour
         }
     }
 
-    public void SendText(string txt, float dur, float delay) {
+    public void SendText(string txt, float dur, float delay = 0f) {
         StartCoroutine(send_text(txt, dur, delay));
     }
 

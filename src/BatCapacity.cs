@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public class BatCapacity : MonoBehaviour
+{
+    public float BattCapacity;
+}

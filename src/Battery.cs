@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public class Battery : MonoBehaviour
+{
+    public float Capacity;
+}

@@ -1,0 +1,6 @@
+public enum myEnum
+{
+    IDLE,
+    FOLLOW,
+    FALL
+}
