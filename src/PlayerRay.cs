@@ -967,13 +967,12 @@ public class PlayerRay : MonoBehaviour
     }
     /// <summary>
     /// Puts the held item back into the world at its hand model's position. The drop sound plays
-    /// even when nothing is held, but state only changes when both the name and the component are
-    /// set.
+    /// even when nothing is held, but state only changes while a name is held.
     /// </summary>
     public void DropItem()
     {
         AudioManager.Instance.PlaySound(AudioManager.Instance.dropItem, 1, 0);
-        if (!string.IsNullOrEmpty(myObjName) && myObj != null)
+        if (!string.IsNullOrEmpty(myObjName))
         {
 
 
