@@ -39,10 +39,7 @@ public static class Commands
                 Frame();
                 break;
             case "wait":
-                for (int i = Mathf.RoundToInt(float.Parse(rest, CultureInfo.InvariantCulture) / Engine.FrameTime); i > 0; i--)
-                {
-                    Frame();
-                }
+                Engine.Run(float.Parse(rest, CultureInfo.InvariantCulture), ShowTexts);
                 break;
             case "":
                 break;
@@ -71,10 +68,14 @@ public static class Commands
         view.rotation = Quaternion.LookRotation(target.position - view.position);
     }
 
-    // One frame, then the texts on screen that changed.
     static void Frame()
     {
         Engine.Frame();
+        ShowTexts();
+    }
+
+    static void ShowTexts()
+    {
         Dictionary<Text, string> now = Object.FindObjectsOfType<Text>().Where(t => t.enabled).ToDictionary(t => t, t => t.text ?? string.Empty);
         foreach (var (text, value) in now)
         {

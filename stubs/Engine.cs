@@ -66,11 +66,12 @@ namespace StandIn
         public static void Press(string buttonOrKey) => next.Add(buttonOrKey);
         internal static bool IsDown(string buttonOrKey) => down.Contains(buttonOrKey);
 
-        public static void Run(float seconds)
+        public static void Run(float seconds, Action afterEachFrame = null)
         {
             for (int i = Mathf.RoundToInt(seconds / FrameTime); i > 0; i--)
             {
                 Frame();
+                afterEachFrame?.Invoke();
             }
         }
 
@@ -92,13 +93,13 @@ namespace StandIn
             for (int i = 0; i < routines.Count; i++)
             {
                 Routine r = routines[i];
-                if (!r.done && !r.owner.destroyed && (r.nextFrame ? frame > r.yieldFrame : now + 1e-6 >= r.resumeAt))
+                if (!r.done && !r.owner.destroyed && (r.nextFrame ? frame > r.yieldFrame : Due(r.resumeAt)))
                 {
                     Step(r);
                 }
             }
             routines.RemoveAll(r => r.done || r.owner.destroyed);
-            foreach (var due in invokes.Where(v => now + 1e-6 >= v.at).ToList())
+            foreach (var due in invokes.Where(v => Due(v.at)).ToList())
             {
                 invokes.Remove(due);
                 if (!due.owner.destroyed)
@@ -106,7 +107,7 @@ namespace StandIn
                     Call(due.owner, due.method);
                 }
             }
-            foreach (var due in destroys.Where(d => now + 1e-6 >= d.at).ToList())
+            foreach (var due in destroys.Where(d => Due(d.at)).ToList())
             {
                 destroys.Remove(due);
                 DestroyNow(due.target);
@@ -123,6 +124,8 @@ namespace StandIn
                 }
             }
         }
+
+        static bool Due(double at) => now + 1e-6 >= at;
 
         static bool Live(Behaviour b) => !b.destroyed && b.enabled && b.gameObject.activeInHierarchy;
 
