@@ -67,10 +67,10 @@ public class GameManager : MonoBehaviour
 
     public void Update() {
         // Positions are rounded to whole units, so anywhere within half a unit of (74, 102)
-        // matches.
-        if (Mathf.RoundToInt(player.transform.position.x) == 74 && Mathf.RoundToInt(player.transform.position.z) == 102) {
+        // matches. The timer text shows until the restart has moved the player off the spot.
+        if (Mathf.RoundToInt(player.transform.position.x) == 74 && Mathf.RoundToInt(player.transform.position.z) == 102 && !timerText.gameObject.activeSelf) {
             CancelInvoke();
-            Game_Restarting();
+            Game_Restart();
         }
     }
 

@@ -626,8 +626,8 @@ public class PlayerRay : MonoBehaviour
                 if (hit.transform.GetComponent<Door>() != null)
                 {
                     Door door = hit.transform.GetComponent<Door>();
-                    // A missing animator only skips the Open/Close label here. The press branch
-                    // below still reads door.anim.
+                    // A missing animator skips the Open/Close label here, and an unlocked door
+                    // without one does nothing on take.
                     if(door.anim != null)
                     {
                         if (door.anim.GetBool("open"))
@@ -645,7 +645,7 @@ public class PlayerRay : MonoBehaviour
                     {
                         pressText.text = string.Empty;
                         // A locked door never changes state; it only plays the locked sound.
-                        if (!door.locked)
+                        if (!door.locked && door.anim != null)
                         {
 
                             if (door.anim.GetBool("open"))
@@ -697,7 +697,7 @@ public class PlayerRay : MonoBehaviour
                                 }
                             }
                         }
-                        else
+                        else if (door.locked)
                         {
                             AudioManager.Instance.PlaySound(AudioManager.Instance.doorLocked, 1, 0f);
                         }
@@ -723,13 +723,13 @@ public class PlayerRay : MonoBehaviour
                         {
                             drawer.open = false;
                             drawer.close = true;
-                            AudioManager.Instance.PlaySound(AudioManager.Instance.openDrawer, 1, 0f);
+                            AudioManager.Instance.PlaySound(AudioManager.Instance.closeDrawer, 1, 0f);
                         }
                         else
                         {
                             drawer.open = true;
                             drawer.close = false;
-                            AudioManager.Instance.PlaySound(AudioManager.Instance.closeDrawer, 1, 0f);
+                            AudioManager.Instance.PlaySound(AudioManager.Instance.openDrawer, 1, 0f);
                         }
                     }
                 }
@@ -839,6 +839,7 @@ public class PlayerRay : MonoBehaviour
             ShotgunObj.SetActive(false);
             Instantiate(shotgun, ShotgunObj.transform.position, Quaternion.identity);
             shotgunicon.SetActive(false);
+            ammoIcon.SetActive(false);
         }
         if (myObjName == "WooDoo")
         {
@@ -1007,6 +1008,8 @@ public class PlayerRay : MonoBehaviour
             {
                 ShotgunObj.SetActive(false);
                 Instantiate(shotgun, ShotgunObj.transform.position, Quaternion.identity);
+                shotgunicon.SetActive(false);
+                ammoIcon.SetActive(false);
             }
             if (myObjName == "WooDoo")
             {

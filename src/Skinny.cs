@@ -258,6 +258,7 @@ public class Skinny : MonoBehaviour {
 		if (canSeePlayer && skinnyEnum != myEnum.FALL && playerRay.hide == false && skinnyEnum != myEnum.FOLLOW)
 		{
 			skinnyEnum = myEnum.FOLLOW;
+			escapeTimer = 20f;
 			breathSoundSource.PlayOneShot(AudioManager.Instance.breath, 1f);
 
 		}
@@ -270,16 +271,14 @@ public class Skinny : MonoBehaviour {
 				skinnyEnum = myEnum.IDLE;
 				myAgent.destination = patrolPositions[randCount].position;
 			}
-
-			if (playerDist > 13)
+			else if (playerDist > 13)
 			{
 				skinnyEnum = myEnum.IDLE;
 				myAgent.destination = patrolPositions[randCount].position;
 				speed = WALK_SPEED;
 
 			}
-
-			if (playerDist > 2)
+			else if (playerDist > 2)
 			{
 				myAgent.destination = playerPosition.position;
 

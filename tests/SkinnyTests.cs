@@ -71,6 +71,19 @@ public class SkinnyTests : Player
     }
 
     [Fact]
+    public void TheRestartSpotStartsTheNextDayOnce()
+    {
+        Vector3 spawn = Ray.transform.position;
+        Do("wait 0.1");
+        Ray.transform.position = new Vector3(74f, 0f, 102f);
+        Do("wait 0.5");
+        Assert.StartsWith("02:", Text("Timer"));
+        Do("wait 1");
+        Assert.Equal(spawn, Ray.transform.position);
+        Assert.Null(Obj("GameOver"));
+    }
+
+    [Fact]
     public void SkinnyPatrolsWaitsAndOpensDoorsAhead()
     {
         Do("wait 14.3");
