@@ -109,7 +109,7 @@ public class Skinny : MonoBehaviour {
 		deadCamera.SetActive(false);
 		bloodScreen.SetActive(false);
 		// Saved so ResetALL can put the dead camera back after physics has moved it.
-		deadCamStartPosition = new Vector3(deadCamera.transform.localPosition.x, deadCamera.transform.localPosition.y, deadCamera.transform.localPosition.z);
+		deadCamStartPosition = deadCamera.transform.localPosition;
 
 	}
 
@@ -171,7 +171,7 @@ public class Skinny : MonoBehaviour {
 		RaycastHit hit1;
 
 		// Opens any closed Door within 2 units ahead of the eyes so the agent can walk through.
-		if (Physics.Raycast(eyePoint.position, eyePoint.transform.forward, out hit1, 2f))
+		if (Physics.Raycast(eyePoint.position, eyePoint.forward, out hit1, 2f))
 		{
 			if (hit1.transform != null && hit1.transform.GetComponent<Door>() != null)
 			{
