@@ -109,7 +109,7 @@ public class Ellie : MonoBehaviour
 
                 FindObjectOfType<GameEndManager>().ellieEnterCar = true;
                 // Disabling this script ends Update, so the car entry runs only once.
-                GetComponent<Ellie>().enabled = false;
+                enabled = false;
             }
         }
 

@@ -68,7 +68,7 @@ public class GameManager : MonoBehaviour
     public void Update() {
         // Positions are rounded to whole units, so anywhere within half a unit of (74, 102)
         // matches. The timer text shows until the restart has moved the player off the spot.
-        if (Mathf.RoundToInt(player.transform.position.x) == 74 && Mathf.RoundToInt(player.transform.position.z) == 102 && !timerText.gameObject.activeSelf) {
+        if (Mathf.RoundToInt(player.position.x) == 74 && Mathf.RoundToInt(player.position.z) == 102 && !timerText.gameObject.activeSelf) {
             CancelInvoke();
             Game_Restart();
         }

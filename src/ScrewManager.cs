@@ -26,12 +26,12 @@ public class ScrewManager : MonoBehaviour {
 		{
 			endscrew = true;
 
-			screwedDoor.gameObject.AddComponent<Rigidbody>();
+			screwedDoor.AddComponent<Rigidbody>();
 			
 
 			// Force scales with frame time, e.g. 200 * 300 * 0.02 s = 1200.
-			screwedDoor.gameObject.GetComponent<Rigidbody>().AddForce(screwedDoor.gameObject.transform.forward * 200 * 300 * Time.deltaTime);
-			screwedDoor.gameObject.GetComponent<Rigidbody>().AddForce(-screwedDoor.gameObject.transform.right * 200 * 300 * Time.deltaTime); 
+			screwedDoor.GetComponent<Rigidbody>().AddForce(screwedDoor.transform.forward * 200 * 300 * Time.deltaTime);
+			screwedDoor.GetComponent<Rigidbody>().AddForce(-screwedDoor.transform.right * 200 * 300 * Time.deltaTime); 
 
 
 		}

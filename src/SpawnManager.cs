@@ -27,38 +27,38 @@ public class SpawnManager : MonoBehaviour {
 	{
 		int shotgunCount = Random.Range(0, shotgunSpawnPoint.Length);
 
-		shotgun.transform.position = shotgunSpawnPoint[shotgunCount].position;
-		shotgun.transform.rotation = shotgunSpawnPoint[shotgunCount].rotation;
+		shotgun.position = shotgunSpawnPoint[shotgunCount].position;
+		shotgun.rotation = shotgunSpawnPoint[shotgunCount].rotation;
 
 		int keyCount = Random.Range(0, keySpawnpoint.Length);
 
-		rustyKey.transform.position = keySpawnpoint[keyCount].position;
+		rustyKey.position = keySpawnpoint[keyCount].position;
 		// The key is parented to its point and keeps its own rotation, so it moves with that
 		// point.
-		rustyKey.transform.parent = keySpawnpoint[keyCount].transform;
+		rustyKey.parent = keySpawnpoint[keyCount];
 
 		int hammerCount = Random.Range(0, hammerSpawnPoint.Length);
 
-		hammer.transform.position = hammerSpawnPoint[hammerCount].position;
-		hammer.transform.rotation = hammerSpawnPoint[hammerCount].rotation;
+		hammer.position = hammerSpawnPoint[hammerCount].position;
+		hammer.rotation = hammerSpawnPoint[hammerCount].rotation;
 
 
 		int shellCount = Random.Range(0, shellSpawnPoint.Length);
 
-		shell1.transform.position = shellSpawnPoint[shellCount].position;
-		shell1.transform.rotation = shellSpawnPoint[shellCount].rotation;
+		shell1.position = shellSpawnPoint[shellCount].position;
+		shell1.rotation = shellSpawnPoint[shellCount].rotation;
 
 
 		int shell2Count = Random.Range(0, shellSpawnPoint2.Length);
 
-		shell2.transform.position = shellSpawnPoint2[shell2Count].position;
-		shell2.transform.rotation = shellSpawnPoint2[shell2Count].rotation;
+		shell2.position = shellSpawnPoint2[shell2Count].position;
+		shell2.rotation = shellSpawnPoint2[shell2Count].rotation;
 
 
 		int wooCount = Random.Range(0, wooDooSpawnPoint.Length);
 
-		wooDoo.transform.position = wooDooSpawnPoint[wooCount].position;
-		wooDoo.transform.rotation = wooDooSpawnPoint[wooCount].rotation;
+		wooDoo.position = wooDooSpawnPoint[wooCount].position;
+		wooDoo.rotation = wooDooSpawnPoint[wooCount].rotation;
 
 	}
 
